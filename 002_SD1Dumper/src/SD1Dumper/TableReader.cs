@@ -340,12 +340,12 @@ namespace SD1Dumper
                             break;
 
                         case 0x84:
-                            ctrlCodeStr = "$81";
+                            ctrlCodeStr = "$84";
                             shownSize = 0;
                             break;
 
                         case 0x85:
-                            ctrlCodeStr = "$81";
+                            ctrlCodeStr = "$85";
                             shownSize = 0;
                             break;
 
@@ -386,7 +386,7 @@ namespace SD1Dumper
                             break;
 
                         case 0xA4:
-                            ctrlCodeStr = "$A1";
+                            ctrlCodeStr = "$A4";
                             shownSize = 0;
                             break;
 
