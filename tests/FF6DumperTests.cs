@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using FF6Dumper;
 using Xunit;
@@ -38,7 +39,32 @@ namespace Tests
             }
         }
 
-        static readonly string table = TestFiles.Table("80=A", "81=B", "05=x", "205=Hero", "1B20=Kan");
+        [Fact]
+        public void FanEnemyTextDumpReadsAllItsPointers()
+        {
+            string folder = TestFiles.NewFolder();
+            try
+            {
+                File.WriteAllLines(Path.Combine(folder, "fan-item-table.txt"), new[] { "80=A" });
+                byte[] rom = new byte[0x310002];
+                rom[0x310000] = 0x80;
+                File.WriteAllBytes(Path.Combine(folder, "ff6skyrender.smc"), rom);
+                MethodInfo dump = typeof(TableReader).Assembly.GetType("FF6Dumper.Program")
+                    .GetMethod("DumpFanEnemyText", BindingFlags.NonPublic | BindingFlags.Static);
+
+                string output = TestFiles.Run(dump, null, folder, out Exception error);
+
+                Assert.Null(error);
+                Assert.EndsWith("<div id=\"fan-enemytext-511\">A</div>\n", output);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // A blank line is skipped, and the text of 3D is the equals sign
+        static readonly string table = TestFiles.Table("80=A", "81=B", "05=x", "", "3D==", "205=Hero", "1B20=Kan");
 
         [Fact]
         public void BattleReaderControlCodes()
@@ -68,9 +94,19 @@ namespace Tests
         public void ItemReaderStopsAtFFAndFindsLowCodesUnderTwoDigits()
         {
             FF6TableReader_Item reader = new FF6TableReader_Item(table);
-            using (FileStream f = TestFiles.Rom(0x80, 0x05, 0x00, 0xFF, 0x81))
+            using (FileStream f = TestFiles.Rom(0x80, 0x05, 0x3D, 0x00, 0xFF, 0x81))
             {
-                Assert.Equal("Ax[00]", reader.GetLine(f, 0));
+                Assert.Equal("Ax=[00]", reader.GetLine(f, 0));
+            }
+        }
+
+        [Fact]
+        public void GBAItemReaderKeepsTwoByteCodes()
+        {
+            GBAItemTableReader_Script reader = new GBAItemTableReader_Script(table);
+            using (FileStream f = TestFiles.Rom(0x80, 0xC2, 0x9D, 0xC2, 0x80, 0x81, 0x04))
+            {
+                Assert.Equal("A<br />[C2][80]B", reader.GetLine(f, 0));
             }
         }
 

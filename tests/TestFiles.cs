@@ -42,6 +42,12 @@ namespace Tests
         // Runs a program's Main in folder; returns what it printed and what it threw.
         public static string RunMain(Assembly program, string folder, out Exception error)
         {
+            return Run(program.EntryPoint, new object[] { new string[0] }, folder, out error);
+        }
+
+        // Runs a static method of a program in folder, as RunMain does.
+        public static string Run(MethodInfo method, object[] args, string folder, out Exception error)
+        {
             string oldFolder = Directory.GetCurrentDirectory();
             TextWriter oldOut = Console.Out;
             StringWriter output = new StringWriter();
@@ -50,7 +56,7 @@ namespace Tests
             Console.SetOut(output);
             try
             {
-                program.EntryPoint.Invoke(null, new object[] { new string[0] });
+                method.Invoke(null, args);
             }
             catch (TargetInvocationException e)
             {

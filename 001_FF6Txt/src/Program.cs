@@ -19,11 +19,12 @@ namespace FF6Dumper
         static string[] fanStrings = new string[3451];
         static string[] fanEnemies = new string[384];
         static string[] fanItems = new string[256];
+        static string[] fanItemDescriptions = new string[256];
         static string[] fanEnemyMoves = new string[384];
         static string[] fanMoves = new string[512];
         static string[] fanBattleText = new string[256];
         static string[] fanPlaceNames = new string[512];
-        static string[] fanEnemyText = new string[446];
+        static string[] fanEnemyText = new string[512];
         static string[] fanBattleDialogue = new string[256];
 
 
@@ -936,7 +937,7 @@ namespace FF6Dumper
                 str = fanReader.GetLine(fs, address, 5000, false, false);
 
 
-                fanItems[i] = str;
+                fanItemDescriptions[i] = str;
 
                 if (fanReader.convertToHTML)
                 {

@@ -75,7 +75,7 @@ namespace FF6Dumper
 				} else if (nextByte == 0x17 || nextByte == 0x18 || nextByte == 0x1B || nextByte == 0x1C || nextByte == 0x1D || nextByte == 0x1E || nextByte == 0x1F) {
 					int secondByte = f.ReadByte();
 					byteCount++;
-					retVal += HexToEntry((nextByte << 8) + secondByte );
+					retVal += HexToEntry((nextByte << 8) + secondByte ) ?? "[" + nextByte.ToString("X2") + "][" + secondByte.ToString("X2") + "]";
 				} else {										
 					string entry = HexToEntry(nextByte);
 					if (entry != null){

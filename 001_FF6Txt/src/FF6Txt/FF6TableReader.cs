@@ -43,7 +43,7 @@ namespace FF6Dumper
 					nextByte = f.ReadByte();
 					byteCount++;
 					string entry = HexToEntry((0x02 << 8) + nextByte);
-					retVal += entry;
+					retVal += entry ?? "[02][" + nextByte.ToString("X2") + "]";
 				} else if (nextByte == 0x10) {
 					if (showAllCodes == true) {
                                                 retVal += "[LONGPAUSE]";
@@ -84,7 +84,7 @@ namespace FF6Dumper
 				} else if (nextByte == 0x17 || nextByte == 0x18 || nextByte == 0x1B || nextByte == 0x1C || nextByte == 0x1D || nextByte == 0x1E || nextByte == 0x1F) {
 					int secondByte = f.ReadByte();
 					byteCount++;
-					retVal += HexToEntry((nextByte << 8) + secondByte );
+					retVal += HexToEntry((nextByte << 8) + secondByte ) ?? "[" + nextByte.ToString("X2") + "][" + secondByte.ToString("X2") + "]";
 				} else {										
 					string entry = HexToEntry(nextByte);
 					if (entry != null){
@@ -179,7 +179,7 @@ namespace FF6Dumper
 					nextByte = f.ReadByte();
 					byteCount++;
 					string entry = HexToEntry((0x02 << 8) + nextByte);
-					retVal += entry;
+					retVal += entry ?? "[02][" + nextByte.ToString("X2") + "]";
 				} else if (nextByte == 0x04) {
 					retVal += "[COLOR]";
 				} else if (nextByte == 0x05) {
@@ -205,7 +205,7 @@ namespace FF6Dumper
 				} else if (nextByte == 0x17 || nextByte == 0x18 || nextByte == 0x1B || nextByte == 0x1C || nextByte == 0x1D || nextByte == 0x1E || nextByte == 0x1F) {
 					int secondByte = f.ReadByte();
 					byteCount++;
-					retVal += HexToEntry((nextByte << 8) + secondByte );
+					retVal += HexToEntry((nextByte << 8) + secondByte ) ?? "[" + nextByte.ToString("X2") + "][" + secondByte.ToString("X2") + "]";
 				} else {										
 					string entry = HexToEntry(nextByte);
 					if (entry != null){

@@ -64,9 +64,7 @@ namespace FF6Dumper
 					int numSpaces = f.ReadByte();
 					byteCount++;	
 					for(int i = 0; i < numSpaces; i++) {
-						if(showAllCodes){
-							retVal += (convertToHTML ? "&nbsp;" : " ");
-						}								
+						retVal += (convertToHTML ? "&nbsp;" : " ");
 					}
 				} else if(nextByte == 0x15) {
 					if(showAllCodes) {

@@ -36,6 +36,8 @@ namespace FF6Dumper
 						} else {
 							retVal += (convertToHTML ? "<br />" : "[C2][9D]");					
 						}
+					} else {
+						retVal += "[" + nextByte.ToString("X2") + "][" + secondByte.ToString("X2") + "]";
 					}
 					
 				} else {	

@@ -30,7 +30,9 @@ namespace FF6Dumper
 			string[] tokens;
 			foreach (string line in filecontents)
 			{
-				tokens = line.Split('=');
+				tokens = line.Split('=', 2);
+				if (tokens.Length < 2)
+					continue;
 				htoeEntries[tokens[0]] = tokens[1];
 				etohEntries[tokens[1]] = tokens[0];
 			}
