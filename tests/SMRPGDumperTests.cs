@@ -58,7 +58,8 @@ namespace Tests
         [Fact]
         public void KanjiFromTheTableOrShownByTheirCode()
         {
-            Assert.Equal("漢[KANJI 11][7F]", Decode(false, false, 0x1D, 0x10, 0x1E, 0x11, 0x7F, 0x00));
+            Assert.Equal("漢[KANJI 1E11][7F]", Decode(false, false, 0x1D, 0x10, 0x1E, 0x11, 0x7F, 0x00));
+            Assert.Equal(new byte[] { 0x1E, 0x11, 0x00 }, table.StringToHex("[KANJI 1E11]", true));
         }
 
         [Fact]

@@ -30,7 +30,9 @@ namespace SMRPGDumper {
             string sCurrentLine;
             foreach (string line in tbl) {
                 sCurrentLine = line;
-                sTmp = sCurrentLine.Split('=');
+                sTmp = sCurrentLine.Split('=', 2);
+                if (sTmp.Length < 2)
+                    continue;
                 htoeEntries[sTmp[0]] = sTmp[1];
                 etohEntries[sTmp[1]] = sTmp[0];
             }
@@ -180,7 +182,7 @@ namespace SMRPGDumper {
                     string ent = t.HexToEntry(temp);
                     if (ent == "" || ent == null) {
                         strCurrentLine += "[KANJI " +
-                            param.ToString("X2") + "]";
+                            temp.ToString("X4") + "]";
                     } else {
                         strCurrentLine += ent;
                     }
@@ -256,8 +258,10 @@ namespace SMRPGDumper {
                     if (str[i] == '[' && i + 1 < str.Length) {
                         endBracket = str.IndexOf("]", i);
                         if (endBracket != -1) {
-                            codeValue = str.Substring(i + 1, endBracket - i - 1).Trim();
+                            codeValue = str.Substring(i + 1, endBracket - i - 1).Replace("KANJI", "").Trim();
                             valFound = Convert.ToInt32(codeValue, 16);
+                            if (valFound > 0xFF)
+                                arr.Add((byte)(valFound >> 8));
                             arr.Add((byte)valFound);
                             i = endBracket;
                         }
