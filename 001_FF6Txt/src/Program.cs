@@ -441,7 +441,7 @@ namespace FF6Dumper
         {
             FF6TableReader_Item itemReader = new FF6TableReader_Item("ff6t-menu-table.txt");
 
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             string[] menuData = new string[totalEntries];
             for(int i = 0; i < totalEntries; i++)
             {
@@ -469,7 +469,7 @@ namespace FF6Dumper
         {
             FF6TableReader_Item itemReader = new FF6TableReader_Item("ff6t-menu-table.txt");
 
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             string[] menuData = new string[offsets.Length];
             for (int i = 0; i < offsets.Length; i++)
             {
@@ -492,7 +492,7 @@ namespace FF6Dumper
             FF3TableReader_Script ffIIIReader = new FF3TableReader_Script("english-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             fs.Seek(0xce600, SeekOrigin.Begin);
             int strBankCutOff = fs.ReadByte() | (fs.ReadByte() << 8);
 
@@ -525,7 +525,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 3084; i++)
             {
@@ -576,7 +576,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 384; i++)
             {
@@ -608,7 +608,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -640,7 +640,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 384; i++)
             {
@@ -672,7 +672,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             int newCounter = 0;
             for (int i = 0; i < 54; i++)
@@ -793,7 +793,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -826,7 +826,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 512; i++)
             {
@@ -859,7 +859,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 512; i++)
             {
@@ -892,7 +892,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -925,7 +925,7 @@ namespace FF6Dumper
             FanTableReader_Script fanReader = new FanTableReader_Script("fan-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -959,7 +959,7 @@ namespace FF6Dumper
             GBAItemTableReader_Script gbaItemReader = new GBAItemTableReader_Script("gba-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             gbaReader.convertToHTML = false;
 
@@ -989,7 +989,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6Reader = new FF6TableReader_Script("ff6-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             fs.Seek(0xce600, SeekOrigin.Begin);
             int strBankCutOff = fs.ReadByte() | (fs.ReadByte() << 8);
 
@@ -1024,7 +1024,7 @@ namespace FF6Dumper
             FF6TableReader_Item ff6Reader = new FF6TableReader_Item("ff6-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 256; i++)
             {
                 int address = 0x26F700 + (i * 9);
@@ -1046,7 +1046,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6Reader = new FF6TableReader_Battle("ff6-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 384; i++)
             {
@@ -1068,7 +1068,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6Reader = new FF6TableReader_Battle("ff6-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 384; i++)
             {
@@ -1090,7 +1090,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6Reader = new FF6TableReader_Script("ff6-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             int newCounter = 0;
 
@@ -1187,7 +1187,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6Reader = new FF6TableReader_Battle("ff6-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -1210,7 +1210,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6Reader = new FF6TableReader_Battle("ff6-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -1233,7 +1233,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6Reader = new FF6TableReader_Battle("ff6-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -1258,7 +1258,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6Reader = new FF6TableReader_Script("ff6-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
 
             for (int i = 0; i < 73; i++)
@@ -1292,7 +1292,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6Reader = new FF6TableReader_Script("ff6-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 256; i++)
             {
                 int address = 0x186E00 + (i * 2);
@@ -1310,7 +1310,7 @@ namespace FF6Dumper
             FF6TEditionTableReader_Script ff6TReader = new FF6TEditionTableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             int strBankCutOff = 0;
             int textOffset = 0;
@@ -1373,7 +1373,7 @@ namespace FF6Dumper
             FF6TEditionTableReader_Script ff6TReader = new FF6TEditionTableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
 
             for (int i = 0; i < 127; i++)
@@ -1396,7 +1396,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 510; i++)
             {
@@ -1419,7 +1419,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 202; i++)
             {
@@ -1440,7 +1440,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             int mCounter = 0;
             for (int i = 0; i < 30; i++)
             {
@@ -1462,7 +1462,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 32; i++)
             {
@@ -1483,7 +1483,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             int mCounter = 0;
             for (int i = 0; i < 8; i++)
             {
@@ -1506,7 +1506,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 27; i++)
             {
@@ -1529,7 +1529,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 27; i++)
             {
                 int curPointer = 2980702 + (i * 9);
@@ -1548,7 +1548,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 28; i++)
             {
@@ -1568,7 +1568,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 54; i++)
             {
@@ -1591,7 +1591,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6BattleReader = new FF6TableReader_Battle(battleTableName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             fs.Close();
         }
@@ -1602,7 +1602,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 64; i++)
             {
                 int curPointer = 293056 + (i * 6);
@@ -1621,7 +1621,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
             Console.OutputEncoding = Encoding.UTF8;
 
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 30; i++)
             {
                 int curPointer = 981920 + (i * 8);
@@ -1640,7 +1640,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
             Console.OutputEncoding = Encoding.UTF8;
 
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 30; i++)
             {
                 int curPointer = 981856 + (i * 2);
@@ -1663,7 +1663,7 @@ namespace FF6Dumper
         {
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 279; i++)
             {
@@ -1688,7 +1688,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 54; i++)
             {
@@ -1712,7 +1712,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 8; i++)
             {
@@ -1736,7 +1736,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 255; i++)
             {
@@ -1760,7 +1760,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle("ff6t-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -1781,7 +1781,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle("ff6t-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -1802,7 +1802,7 @@ namespace FF6Dumper
             FF6TableReader_Item ff6TReader = new FF6TableReader_Item("ff6t-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 280; i++)
             {
                 int address = 0x185000 + (i * 9);
@@ -1822,7 +1822,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle(tableFileName);
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 256; i++)
             {
@@ -1843,7 +1843,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle("ff6t-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 512; i++)
             {
@@ -1865,7 +1865,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 8; i++)
             {
@@ -1889,7 +1889,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-script-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 24; i++)
             {
@@ -1912,7 +1912,7 @@ namespace FF6Dumper
             FF6TableReader_Battle ff6TReader = new FF6TableReader_Battle("ff6t-battle-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 94; i++)
             {
                 int curPointer = 4209472 + (i * 7);
@@ -1931,7 +1931,7 @@ namespace FF6Dumper
             FF6TableReader_Script ff6TReader = new FF6TableReader_Script("ff6t-menu-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 254; i++)
             {
                 int curPointer = 921600 + (i * 2);
@@ -1954,7 +1954,7 @@ namespace FF6Dumper
             FF6TableReader_Item ff6TReader = new FF6TableReader_Item("ff6t-item-table.txt");
 
             Console.OutputEncoding = Encoding.UTF8;
-            FileStream fs = new FileStream(romName, FileMode.Open);
+            FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
 
             for (int i = 0; i < 32; i++)
             {

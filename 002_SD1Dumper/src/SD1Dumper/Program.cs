@@ -43,7 +43,7 @@ namespace SD1Dumper {
             string filename = "sd1.gb";
             SD1TableReader_Script reader = new SD1TableReader_Script("sd1-script-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
             reader.convertToHTML = false;
             reader.debugOn = true;
@@ -95,7 +95,7 @@ namespace SD1Dumper {
             string filename = "ffa.gb";
             SD1TableReader_Script reader = new SD1TableReader_Script("ffa-script-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
             reader.convertToHTML = false;
             reader.debugOn = true;
@@ -178,7 +178,7 @@ namespace SD1Dumper {
             string filename = "sd1.gb";
             TableReader reader = new TableReader("sd1-items-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
             reader.convertToHTML = false;
             reader.debugOn = false;
@@ -205,7 +205,7 @@ namespace SD1Dumper {
             string filename = "ffa.gb";
             TableReader reader = new TableReader("ffa-items-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
             reader.convertToHTML = false;
             reader.debugOn = false;
@@ -232,7 +232,7 @@ namespace SD1Dumper {
             string filename = "sd1.gb";
             TableReader reader = new TableReader("sd1-items-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
             string preStr = "";
             int str_id = 0;
@@ -337,7 +337,7 @@ namespace SD1Dumper {
             string filename = "ffa.gb";
             TableReader reader = new TableReader("ffa-items-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
             string preStr = "";
             int str_id = 0;
@@ -514,7 +514,7 @@ namespace SD1Dumper {
         private static void DumpFFAEnemyData() {
             string filename = "ffa.gb";
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
             string outputStr = "";
             int rompos = 0;

@@ -44,7 +44,7 @@ namespace SD1Dumper
 
 			foreach(string s in ss)
 			{
-				entry = s.Split('=');
+				entry = s.Split('=', 2);
 				if (entry.Length < 2)
 					continue;
 				htoeEntries[entry[0]] = entry[1];
