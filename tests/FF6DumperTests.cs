@@ -18,7 +18,7 @@ namespace Tests
                 byte[] rom = new byte[0x600000];
                 File.WriteAllBytes(Path.Combine(folder, "ff6t-ex.smc"), rom);
                 // "Fire" in the shipped tables, as the newer image's first attack name
-                new byte[] { 0x85, 0xA2, 0xAB, 0x9E }.CopyTo(rom, 5828878);
+                new byte[] { 0x85, 0xA2, 0xAB, 0x9E }.CopyTo(rom, 0x58F10E);
                 File.WriteAllBytes(Path.Combine(folder, "ff6t-ex-163.smc"), rom);
 
                 string output = TestFiles.RunMain(typeof(TableReader).Assembly, folder, out Exception error);

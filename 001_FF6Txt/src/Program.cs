@@ -498,7 +498,7 @@ namespace FF6Dumper
 
             for (int i = 0; i < 3084; i++)
             {
-                int address = 845314 + (i * 2);
+                int address = 0xCE602 + (i * 2);
                 fs.Seek(address, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
                 string str = "";
@@ -529,7 +529,7 @@ namespace FF6Dumper
 
             for (int i = 0; i < 3084; i++)
             {
-                int address = 845314 + (i * 2);
+                int address = 0xCE602 + (i * 2);
                 fs.Seek(address, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
                 string str = "";
@@ -995,7 +995,7 @@ namespace FF6Dumper
 
             for (int i = 0; i < 3451; i++)
             {
-                int address = 845314 + (i * 2);
+                int address = 0xCE602 + (i * 2);
                 fs.Seek(address, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
                 string str = "";
@@ -1321,13 +1321,13 @@ namespace FF6Dumper
 
             for (int i = 0; i < 3451; i++)
             {
-                int address = 5570560 + 2 + (i * 2);
+                int address = 0x550000 + 2 + (i * 2);
                 fs.Seek(address, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
                 string str = "";
                 if (pointer != 0xFFFF)
                 {
-                    textOffset = 5373952 + pointer;
+                    textOffset = 0x520000 + pointer;
                     if (i >= strBankCutOff)
                     {
                         textOffset += 0x10000;
@@ -1346,13 +1346,13 @@ namespace FF6Dumper
 
             for (int i = 0; i < 1262; i++)
             {
-                int address = 5367296 + 2 + (i * 2);
+                int address = 0x51E600 + 2 + (i * 2);
                 fs.Seek(address, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
                 string str = "";
                 if (pointer != 0xFFFF && pointer != 0)
                 {
-                    textOffset = 5636096 + pointer;
+                    textOffset = 0x560000 + pointer;
                     if (i >= strBankCutOff)
                     {
                         textOffset += 0x10000;
@@ -1423,7 +1423,7 @@ namespace FF6Dumper
 
             for (int i = 0; i < 202; i++)
             {
-                int curPointer = 5828878 + (i * 9);
+                int curPointer = 0x58F10E + (i * 9);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 9, false, false);
@@ -1444,7 +1444,7 @@ namespace FF6Dumper
             int mCounter = 0;
             for (int i = 0; i < 30; i++)
             {
-                int curPointer = 2941664 + (i * 6);
+                int curPointer = 0x2CE2E0 + (i * 6);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 6, true, false);
@@ -1466,7 +1466,7 @@ namespace FF6Dumper
 
             for (int i = 0; i < 32; i++)
             {
-                int curPointer = 5828352 + (i * 8);
+                int curPointer = 0x58EF00 + (i * 8);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 8, false, false);
@@ -1487,7 +1487,7 @@ namespace FF6Dumper
             int mCounter = 0;
             for (int i = 0; i < 8; i++)
             {
-                int curPointer = 2980945 + (i * 8);
+                int curPointer = 0x2D7C51 + (i * 8);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 8, true, false);
@@ -1510,10 +1510,10 @@ namespace FF6Dumper
 
             for (int i = 0; i < 27; i++)
             {
-                int curPointer = 1048128 + (i * 2);
+                int curPointer = 0xFFE40 + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                curPointer = 4312480 + pointer;
+                curPointer = 0x41CDA0 + pointer;
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5000, false, false);
@@ -1532,7 +1532,7 @@ namespace FF6Dumper
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 27; i++)
             {
-                int curPointer = 2980702 + (i * 9);
+                int curPointer = 0x2D7B5E + (i * 9);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 9, true, false);
@@ -1552,7 +1552,7 @@ namespace FF6Dumper
 
             for (int i = 0; i < 28; i++)
             {
-                int curPointer = 5828128 + (i * 8);
+                int curPointer = 0x58EE20 + (i * 8);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 8, false, false);
@@ -1572,7 +1572,7 @@ namespace FF6Dumper
 
             for (int i = 0; i < 54; i++)
             {
-                int curPointer = 5828608 + (i * 5);
+                int curPointer = 0x58F000 + (i * 5);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5, false, false);
@@ -1605,7 +1605,7 @@ namespace FF6Dumper
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 64; i++)
             {
-                int curPointer = 293056 + (i * 6);
+                int curPointer = 0x478C0 + (i * 6);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 6, false, false);
@@ -1624,7 +1624,7 @@ namespace FF6Dumper
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 30; i++)
             {
-                int curPointer = 981920 + (i * 8);
+                int curPointer = 0xEFBA0 + (i * 8);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 8, false, false);
@@ -1643,10 +1643,10 @@ namespace FF6Dumper
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 30; i++)
             {
-                int curPointer = 981856 + (i * 2);
+                int curPointer = 0xEFB60 + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                int textOffset = 982160 + pointer;
+                int textOffset = 0xEFC90 + pointer;
                 fs.Seek(textOffset, SeekOrigin.Begin);
 
                 string str = "";
@@ -1667,10 +1667,10 @@ namespace FF6Dumper
 
             for (int i = 0; i < 279; i++)
             {
-                int curPointer = 266240 + (i * 2);
+                int curPointer = 0x41000 + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                int textOffset = 4325376 + pointer;
+                int textOffset = 0x420000 + pointer;
                 fs.Seek(textOffset, SeekOrigin.Begin);
 
                 string str = "";
@@ -1692,10 +1692,10 @@ namespace FF6Dumper
 
             for (int i = 0; i < 54; i++)
             {
-                int curPointer = 2553488 + (i * 2);
+                int curPointer = 0x26F690 + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                curPointer = 1624480 + pointer;
+                curPointer = 0x18C9A0 + pointer;
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5000, false, false);
@@ -1716,10 +1716,10 @@ namespace FF6Dumper
 
             for (int i = 0; i < 8; i++)
             {
-                int curPointer = 1048494 + (i * 2);
+                int curPointer = 0xFFFAE + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                curPointer = 1047808 + pointer;
+                curPointer = 0xFFD00 + pointer;
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5000, false, false);
@@ -1740,10 +1740,10 @@ namespace FF6Dumper
 
             for (int i = 0; i < 255; i++)
             {
-                int curPointer = 4197888 + (i * 2);
+                int curPointer = 0x400E00 + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                curPointer = 4198400 + pointer;
+                curPointer = 0x401000 + pointer;
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5000, false, false);
@@ -1869,10 +1869,10 @@ namespace FF6Dumper
 
             for (int i = 0; i < 8; i++)
             {
-                int curPointer = 1048478 + (i * 2);
+                int curPointer = 0xFFF9E + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                curPointer = 1047552 + pointer;
+                curPointer = 0xFFC00 + pointer;
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5000, false, false);
@@ -1893,10 +1893,10 @@ namespace FF6Dumper
 
             for (int i = 0; i < 24; i++)
             {
-                int curPointer = 1048382 + (i * 2);
+                int curPointer = 0xFFF3E + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                curPointer = 3014032 + pointer;
+                curPointer = 0x2DFD90 + pointer;
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5000, false, false);
@@ -1915,7 +1915,7 @@ namespace FF6Dumper
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 94; i++)
             {
-                int curPointer = 4209472 + (i * 7);
+                int curPointer = 0x403B40 + (i * 7);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 7, true, false);
@@ -1934,10 +1934,10 @@ namespace FF6Dumper
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
             for (int i = 0; i < 254; i++)
             {
-                int curPointer = 921600 + (i * 2);
+                int curPointer = 0xE1000 + (i * 2);
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 int pointer = fs.ReadByte() | (fs.ReadByte() << 8);
-                curPointer = 917504 + pointer;
+                curPointer = 0xE0000 + pointer;
                 fs.Seek(curPointer, SeekOrigin.Begin);
                 string str = "";
                 str = ff6TReader.GetLine(fs, curPointer, 5000, false, false);
