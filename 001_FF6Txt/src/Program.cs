@@ -1441,7 +1441,6 @@ namespace FF6Dumper
 
             Console.OutputEncoding = Encoding.UTF8;
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
-            int mCounter = 0;
             for (int i = 0; i < 30; i++)
             {
                 int curPointer = 0x2CE2E0 + (i * 6);
@@ -1450,8 +1449,6 @@ namespace FF6Dumper
                 str = ff6TReader.GetLine(fs, curPointer, 6, true, false);
 
                 ff6TMenuActions[i] = str;
-
-                mCounter++;
             }
 
             fs.Close();
@@ -1484,7 +1481,6 @@ namespace FF6Dumper
 
             Console.OutputEncoding = Encoding.UTF8;
             FileStream fs = new FileStream(romName, FileMode.Open, FileAccess.Read);
-            int mCounter = 0;
             for (int i = 0; i < 8; i++)
             {
                 int curPointer = 0x2D7C51 + (i * 8);
@@ -1494,8 +1490,6 @@ namespace FF6Dumper
 
                 ff6TDanceNames[i] = str;
 
-
-                mCounter++;
             }
 
             fs.Close();

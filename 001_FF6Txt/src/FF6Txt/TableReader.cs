@@ -53,9 +53,9 @@ namespace FF6Dumper
 		public int EntryToHex(string entry)
 		{
 			string hex = (string)etohEntries[entry];
-			if (etohEntries[entry] != null)
+			if (hex != null)
 			{
-				return int.Parse((string)etohEntries[entry], System.Globalization.NumberStyles.HexNumber);
+				return int.Parse(hex, System.Globalization.NumberStyles.HexNumber);
 			}
 			return -1;
 		}

@@ -55,11 +55,10 @@ namespace SD1Dumper {
                 sd1Strings[i] = "";
             }
             int lines = 0;
-            int cpuStart;
+            int romPos;
             int longPtr;
-            for (cpuStart = 0x20EF9; cpuStart < 0x20EF9 + 0xA91; cpuStart += 2) {
-                int romPos = cpuStart;
-                fs.Seek((long)romPos, SeekOrigin.Begin);
+            for (romPos = 0x20EF9; romPos < 0x20EF9 + 0xA91; romPos += 2) {
+                fs.Seek(romPos, SeekOrigin.Begin);
                 int cptr = (fs.ReadByte() | (fs.ReadByte() << 8));
                 if (cptr == 0xFFFF || cptr == 0) {
                     sd1StringPointers[lines++] = -1;
@@ -107,11 +106,10 @@ namespace SD1Dumper {
                 ffaStringOffsets[i] = -1;
             }
             int lines = 0;
-            int cpuStart;
+            int romPos;
             int longPtr;
-            for (cpuStart = 0x20F05; cpuStart < 0x20F05 + 0xA93; cpuStart += 2) {
-                int romPos = cpuStart;
-                fs.Seek((long)romPos, SeekOrigin.Begin);
+            for (romPos = 0x20F05; romPos < 0x20F05 + 0xA93; romPos += 2) {
+                fs.Seek(romPos, SeekOrigin.Begin);
                 int cptr = (fs.ReadByte() | (fs.ReadByte() << 8));
                 if (cptr == 0xFFFF || cptr == 0) {
                     ffaStringPointers[lines++] = -1;
@@ -141,7 +139,6 @@ namespace SD1Dumper {
                 }
             }
 
-            string prevLinePos = "";
             int prevLineID = -1;
             int noRefIDCount = 0;
             reader.debugOn = false;
@@ -233,9 +230,6 @@ namespace SD1Dumper {
             TableReader reader = new TableReader("sd1-items-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
             FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
-
-            string preStr = "";
-            int str_id = 0;
 
             int[,] sd1MiscStringOffsets = {
                 {0x9C9E,    4},
@@ -338,9 +332,6 @@ namespace SD1Dumper {
             TableReader reader = new TableReader("ffa-items-table.txt");
             Console.OutputEncoding = System.Text.Encoding.UTF8;
             FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
-
-            string preStr = "";
-            int str_id = 0;
 
             int[,] ffaMiscStringOffsets = {
                 {0xBCF6,    5},
@@ -759,7 +750,7 @@ namespace SD1Dumper {
                 outputStr = "";
 
                 rompos = tableRomStart + i * 14;
-                fs.Seek((long)rompos, SeekOrigin.Begin);
+                fs.Seek(rompos, SeekOrigin.Begin);
 
                 outputStr += " " + fs.ReadByte().ToString("X2");
                 hp = fs.ReadByte() * 4;
@@ -788,7 +779,7 @@ namespace SD1Dumper {
                 if (i > 36) { //account for bosses
                     itemPos = itemPos + 3 * 24;
                 }
-                fs.Seek((long)itemPos, SeekOrigin.Begin);
+                fs.Seek(itemPos, SeekOrigin.Begin);
                 int item = fs.ReadByte() | (fs.ReadByte() << 8);
 
                 outputStr += "\tITEM: " + item.ToString();
@@ -892,7 +883,7 @@ namespace SD1Dumper {
                 outputStr = "Boss " + i.ToString("X2") + ":";
 
                 rompos = (0x10739) + i * 24;
-                fs.Seek((long)rompos, SeekOrigin.Begin);
+                fs.Seek(rompos, SeekOrigin.Begin);
                 
                 fs.ReadByte();
                 hp = fs.ReadByte()*16;

@@ -65,10 +65,10 @@ namespace SD1Dumper
 		public int EntryToHex(String entry)
 		{
 			String s = (String)etohEntries[entry];
-			if (etohEntries[entry] != null)
+			if (s != null)
 			{
 				return 
-					int.Parse((String)etohEntries[entry], 
+					int.Parse(s, 
 						System.Globalization.NumberStyles.HexNumber);
 			}
 			else return -1;

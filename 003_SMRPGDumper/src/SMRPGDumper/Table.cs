@@ -26,15 +26,13 @@ namespace SMRPGDumper {
             htoeEntries = new Hashtable();
             etohEntries = new Hashtable();
 
-            string[] sTmp;
-            string sCurrentLine;
+            string[] tokens;
             foreach (string line in tbl) {
-                sCurrentLine = line;
-                sTmp = sCurrentLine.Split('=', 2);
-                if (sTmp.Length < 2)
+                tokens = line.Split('=', 2);
+                if (tokens.Length < 2)
                     continue;
-                htoeEntries[sTmp[0]] = sTmp[1];
-                etohEntries[sTmp[1]] = sTmp[0];
+                htoeEntries[tokens[0]] = tokens[1];
+                etohEntries[tokens[1]] = tokens[0];
             }
         }
 
@@ -57,8 +55,8 @@ namespace SMRPGDumper {
             if (entry == ",") //get around problem with splitting CSV files
                 return 201;
             string h = (string)etohEntries[entry];
-            if (etohEntries[entry] != null) {
-                return int.Parse((string)etohEntries[entry],
+            if (h != null) {
+                return int.Parse(h,
                     System.Globalization.NumberStyles.HexNumber);
             }
             return -1;
@@ -281,18 +279,14 @@ namespace SMRPGDumper {
             //to end the string with a 0, if there isn't one
             if (arr.Count > 0) {
                 if ((byte)arr[arr.Count - 1] == 0) {
-                    byte b = 0;
                     hexArray = new byte[arr.Count];
                     for (i = 0; i < arr.Count; i++) {
-                        b = (byte)arr[i];
-                        hexArray[i] = b;
+                        hexArray[i] = (byte)arr[i];
                     }
                 } else {
-                    byte b = 0;
                     hexArray = new byte[arr.Count + 1];
                     for (i = 0; i < arr.Count; i++) {
-                        b = (byte)arr[i];
-                        hexArray[i] = b;
+                        hexArray[i] = (byte)arr[i];
                     }
                     hexArray[i] = 0;
                 }
