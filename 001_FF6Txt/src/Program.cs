@@ -452,11 +452,11 @@ namespace FF6Dumper
                 fs.Seek(pointerBank + dataOffset, SeekOrigin.Begin);
 
                 int finalOffset = pointerBank + dataOffset;
-                int final2Offset = textDataStart + dataOffset;
-                fs.Seek(textDataStart + dataOffset, SeekOrigin.Begin);
+                int textOffset = textDataStart + dataOffset;
+                fs.Seek(textOffset, SeekOrigin.Begin);
                 byte byte1 = (byte)fs.ReadByte();
                 byte byte2 = (byte)fs.ReadByte();
-                string menuString = itemReader.GetLine(fs, final2Offset + 2, 5000, true, false);
+                string menuString = itemReader.GetLine(fs, textOffset + 2, 5000, true, false);
 
                 menuData[i] = finalOffset.ToString("X6") + "|[" + byte1.ToString("X2") + "][" + byte2.ToString("X2") + "]" + menuString;
             }

@@ -37,18 +37,18 @@ namespace SD1Dumper
 		public void LoadTextTable(String filename)
 		{
 			tableFilename = filename;
-			string[] ss = File.ReadAllLines(tableFilename);
+			string[] lines = File.ReadAllLines(tableFilename);
 			htoeEntries = new Hashtable();
 			etohEntries = new Hashtable();
-			string[] entry;
+			string[] tokens;
 
-			foreach(string s in ss)
+			foreach(string line in lines)
 			{
-				entry = s.Split('=', 2);
-				if (entry.Length < 2)
+				tokens = line.Split('=', 2);
+				if (tokens.Length < 2)
 					continue;
-				htoeEntries[entry[0]] = entry[1];
-				etohEntries[entry[1]] = entry[0];
+				htoeEntries[tokens[0]] = tokens[1];
+				etohEntries[tokens[1]] = tokens[0];
 			}
 		}
 

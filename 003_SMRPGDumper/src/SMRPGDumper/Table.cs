@@ -176,11 +176,11 @@ namespace SMRPGDumper {
                     //add the next byte and "combine" the hex
                     param = f.ReadByte();
                     numEntries++;
-                    int temp = ((byte)curHex << 8) | (byte)param;
-                    string ent = t.HexToEntry(temp);
+                    int kanjiCode = ((byte)curHex << 8) | (byte)param;
+                    string ent = t.HexToEntry(kanjiCode);
                     if (ent == "" || ent == null) {
                         strCurrentLine += "[KANJI " +
-                            temp.ToString("X4") + "]";
+                            kanjiCode.ToString("X4") + "]";
                     } else {
                         strCurrentLine += ent;
                     }
